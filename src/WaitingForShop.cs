@@ -7,7 +7,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
  *  is returned by the Unibill handlers.  This prevents any purchases being initiated while a transaction is
  *  already in progress
  * 
- * The two event handlers (set in Awake below) are used to continue the transition, or show an error screen if
+ * The three event handlers (set in Awake below) are used to continue the transition, or show an error screen if
  * a failure was recorded.
  * 
  *  For testing, on PC or when offline, the OnXXXPressed events will display the next screen.
@@ -54,6 +54,7 @@ public class WaitingForShop : ProjectScreenBase
 		// set the event handlers for unibill
 		Unibiller.onPurchaseCompleteEvent += onPurchaseSuccess;
 		Unibiller.onPurchaseFailed += onPurchaseFailed;
+		Unibiller.onPurchaseCancelled += onPurchaseCancelled;
 		
 		GEMS_1_AMMOUNT = GEMS_1;
 		GEMS_2_AMMOUNT = GEMS_2;
