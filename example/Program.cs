@@ -1,0 +1,134 @@
+using System;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Plays Unity's part: builds the scene, starts it, runs the frame loop and turns typed commands
+/// into touches, button clicks, held keys and waiting. The location is printed after each command.
+/// </summary>
+public class Program {
+    public const float FRAME_TIME = 0.05f;
+    private const string HELP = "tap <building> | press <Screen>.<Method> [arg] | keys <key>... | wait <seconds> | goto <location> | show | quit";
+
+    public readonly Scene scene;
+
+    public Program(bool playsEditor) {
+        Application.isEditor = playsEditor;
+        scene = new Scene();
+        Engine.Play();
+        Engine.Frame(FRAME_TIME);
+    }
+
+    public static void Main(string[] args) {
+        Program program = new Program(Array.IndexOf(args, "--editor") >= 0);
+        Console.WriteLine(HELP);
+        Console.WriteLine(program.location());
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
+            Console.Write(program.Run(line));
+        }
+    }
+
+    /// <summary>Runs one command and returns what it shows, ending with the location.</summary>
+    public string Run(string line) {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string shown = string.Empty;
+        switch (words.Length == 0 ? string.Empty : words[0]) {
+            case "tap":
+                tap(words[1]);
+                break;
+            case "press":
+                shown = press(words[1], words.Length > 2 ? words[2] : null);
+                break;
+            case "keys":
+                for (int i = 1; i < words.Length; i++) {
+                    Input.heldKeys.Add((KeyCode)Enum.Parse(typeof(KeyCode), char.IsDigit(words[i][0]) ? "Alpha" + words[i] : words[i]));
+                }
+                Engine.Frame(FRAME_TIME);
+                Input.heldKeys.Clear();
+                break;
+            case "wait":
+                for (float waited = 0f; waited < float.Parse(words[1]); waited += FRAME_TIME) {
+                    Engine.Frame(FRAME_TIME);
+                }
+                break;
+            case "goto":
+                Facades<FlowFacade>.Instance.EnterLocation(words[1]);
+                Engine.Frame(FRAME_TIME);
+                break;
+            case "show":
+                shown = show();
+                break;
+            default:
+                shown = HELP + "\n";
+                break;
+        }
+        return shown + location() + "\n";
+    }
+
+    private string location() {
+        return "@ " + Facades<FlowFacade>.Instance.CurrentLocation;
+    }
+
+    /// <summary>A touch over the building's collider for one frame, then its release.</summary>
+    private void tap(string building) {
+        Vector3 point = BuildingGameObjects.Instance.getGameObjects(building)._objectBounds.center - BuildingGameObjects.Instance._buildingCam.transform.position;
+        Input.touches = new[] { new Touch { position = new Vector2(point.x, point.y) } };
+        Engine.Frame(FRAME_TIME);
+        Input.touches = new Touch[0];
+        Engine.Frame(FRAME_TIME);
+    }
+
+    /// <summary>The click of an NGUI button wired to a method of a shown screen.</summary>
+    private string press(string target, string argument) {
+        string[] parts = target.Split('.');
+        ProjectScreenBase screen = Array.Find(scene.screens, candidate => candidate.name == parts[0] && ScreenFacade.Instance.isShown(candidate));
+        if (screen == null) {
+            return parts[0] + " is not shown\n";
+        }
+        MethodInfo method = screen.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
+        ParameterInfo[] parameters = method.GetParameters();
+        method.Invoke(screen, parameters.Length == 0 ? null : new[] { Convert.ChangeType(argument, parameters[0].ParameterType) });
+        Engine.Frame(FRAME_TIME);
+        return string.Empty;
+    }
+
+    /// <summary>The HUD's totals, then each shown screen's active labels and buttons.</summary>
+    private string show() {
+        StringBuilder text = new StringBuilder();
+        ResourcesOverlay hud = ResourcesOverlay.Instance;
+        TroopStockOverlayFort troops = TroopStockOverlayFort.Instance;
+        text.Append("HUD: gems " + hud._gemsLabel.text + ", denarii " + hud._denariiLabel.text + ", food " + hud._foodLabel.text + ", wood " + hud._woodLabel.text + ", troops " + troops._standardLabel.text + "\n");
+        foreach (ProjectScreenBase screen in scene.screens) {
+            if (ScreenFacade.Instance.isShown(screen)) {
+                text.Append("[" + screen.name + "]\n");
+                describe(screen.transform, string.Empty, text);
+            }
+        }
+        return text.ToString();
+    }
+
+    private static void describe(Transform parent, string path, StringBuilder text) {
+        for (int i = 0; i < parent.childCount; i++) {
+            GameObject child = parent.GetChild(i).gameObject;
+            if (!child.activeSelf) {
+                continue;
+            }
+            string name = path + child.name;
+            UILabel label = child.GetComponent<UILabel>();
+            UIButton button = child.GetComponent<UIButton>();
+            UISprite sprite = child.GetComponent<UISprite>();
+            if (label != null && label.text != string.Empty) {
+                text.Append("  " + name + ": " + label.text + "\n");
+            }
+            if (button != null) {
+                text.Append("  " + name + " (button " + (button.isEnabled ? "on" : "off") + (button.normalSprite == null ? "" : ", " + button.normalSprite) + ")\n");
+            }
+            if (sprite != null && sprite.spriteName != null) {
+                text.Append("  " + name + " (image " + sprite.spriteName + ")\n");
+            }
+            describe(child.transform, name + "/", text);
+        }
+    }
+}

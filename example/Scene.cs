@@ -1,0 +1,129 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Builds what the front end's Unity scene would hold: managers, facades and service stand-ins,
+/// the HUD, the nine screens with their widgets, the base's buildings with their colliders, and
+/// the cameras. Every UI reference a script leaves empty gets a widget of its own, a child named
+/// after the field; placeholder textures stand in for the art.
+/// </summary>
+public class Scene {
+    public const int BUILDING_LAYER = 8;
+
+    public static readonly string[] BUILDINGS = { "TownHall", "Barracks", "OfficersHouse", "UnitEnhancer", "Warehouse", "RallyPoint", "Denarii", "Food", "Wood" };
+    public static readonly string[] TROOPS = { "LEGIONARY", "VELITES", "AUXILIARY", "BURNING_PIGS", "PILUM_THROWER", "PRAETORIAN", "BALLISTA", "ONAGER" };
+    public static readonly string[] ENEMIES = { "GAUL_WARRIOR", "BARBARIAN" };
+
+    public readonly ProjectScreenBase[] screens;
+
+    public Scene() {
+        GameObject managers = new GameObject("Managers");
+        foreach (Type manager in new[] { typeof(LocalisationFacade), typeof(FlowFacade), typeof(ScreenFacade), typeof(InitialisationFacade),
+                typeof(TimeManager), typeof(BuildingManager), typeof(TroopManager), typeof(ChallengeManager), typeof(TutorialManager),
+                typeof(ScrollManager), typeof(IconManager), typeof(TipsManager), typeof(QuoteManager), typeof(LoadingTextureManager),
+                typeof(SkirmishManager), typeof(BattleGameplayController), typeof(FacebookFacade), typeof(TrackingFacade),
+                typeof(GameServicesFacade), typeof(AdFacade), typeof(TapjoyManager), typeof(ExternalMessageHandler),
+                typeof(SFXTriggerManager), typeof(DatabaseManager) }) {
+            add(managers, manager);
+        }
+        FacebookFacade facebook = managers.GetComponent<FacebookFacade>();
+        facebook._pUserId = "Marcus";
+        facebook._friendIds.AddRange(new[] { "Brutus", "Eudora", "Iulia" });
+        managers.GetComponent<BattleGameplayController>().enemyType = ENEMIES[0];
+
+        GameObject hud = new GameObject("HUD");
+        add(hud, typeof(ResourcesOverlay));
+        add(hud, typeof(TroopStockOverlayFort));
+
+        buildBase();
+
+        Logos logos = screen<Logos>();
+        logos._logosToDisplay = new Texture[] { new Texture2D(512, 256) { name = "StudioLogo" }, new Texture2D(512, 256) { name = "PublisherLogo" } };
+
+        BaseBuilding baseBuilding = screen<BaseBuilding>();
+        baseBuilding._upgradeBars = children<UpgradeBar>(baseBuilding, "_upgradeBars", 3);
+        baseBuilding._cheatObjects = new[] { child(baseBuilding, "_cheatObjects[0]").gameObject };
+        foreach (GameObject effect in new[] { baseBuilding._coinCollectFX, baseBuilding._foodCollectFX, baseBuilding._woodCollectFX }) {
+            effect.AddComponent<ParticleSystem>().duration = 1.5f;
+            effect.AddComponent<GravitateParticles>().enabled = false;
+        }
+
+        UpgradeBuildingOverlay upgrade = screen<UpgradeBuildingOverlay>();
+        upgrade._upgradeEffects = children<UpgradeUnlocks>(upgrade, "_upgradeEffects", 2);
+
+        LevelSelect levelSelect = screen<LevelSelect>();
+        levelSelect._levelButtons = children<LevelButton>(levelSelect, "_levelButtons", 12);
+
+        Victory_Defeat results = screen<Victory_Defeat>();
+        results.labelObjectives = children<UILabel>(results, "labelObjectives", 3);
+        results._objectives = children<UISprite>(results, "_objectives", 3);
+        results._notCompleteColour = Color.grey;
+        results._completeColour = Color.green;
+        results.playerUnitInfo = Array.ConvertAll(TROOPS, troop => (ResultsScreenUnitInfo)add(child(results.playerUnitPoolTransform, troop).gameObject, typeof(ResultsScreenUnitInfo)));
+        results.enemyUnitInfo = Array.ConvertAll(ENEMIES, enemy => (ResultsScreenUnitInfo)add(child(results.enemyUnitPoolTransform, enemy).gameObject, typeof(ResultsScreenUnitInfo)));
+        results.playerUnitPoolTransform.gameObject.SetActive(false);
+        results.enemyUnitPoolTransform.gameObject.SetActive(false);
+
+        Leaderboard leaderboard = screen<Leaderboard>();
+        leaderboard._rows = children<LeaderboardRow>(leaderboard, "_rows", 5);
+
+        FreeGemsOverlay freeGems = screen<FreeGemsOverlay>();
+        freeGems._congradualtionsBody.transform.parent = freeGems._congradulationsPopUp.transform;
+
+        screens = new ProjectScreenBase[] { logos, screen<LoadingWQuote>(), baseBuilding, upgrade, levelSelect, results, leaderboard, freeGems, screen<WaitingForShop>() };
+        foreach (ProjectScreenBase shown in screens) {
+            shown.gameObject.SetActive(false);
+        }
+        managers.GetComponent<ScreenFacade>()._screens = screens;
+    }
+
+    /// <summary>The building camera looks at a 3 by 3 grid of buildings, each with a collider on the building layer and a resource icon.</summary>
+    private void buildBase() {
+        GameObject buildings = new GameObject("Buildings");
+        BuildingGameObjects objects = (BuildingGameObjects)add(buildings, typeof(BuildingGameObjects));
+        objects._buildingCam.transform.position = new Vector3(0f, 0f, -10f);
+        objects._buildingRaycastMask = 1 << BUILDING_LAYER;
+        objects._buildingGroups = new BuildingObjectGroup[BUILDINGS.Length];
+        for (int i = 0; i < BUILDINGS.Length; i++) {
+            GameObject building = child(objects, BUILDINGS[i]).gameObject;
+            building.layer = BUILDING_LAYER;
+            Bounds bounds = new Bounds(new Vector3(200f + 300f * (i % 3), 150f + 200f * (i / 3), 0f), new Vector3(150f, 150f, 1f));
+            building.AddComponent<Collider>().bounds = bounds;
+            building.AddComponent<BuildingCollider>()._buildingId = BUILDINGS[i];
+            objects._buildingGroups[i] = new BuildingObjectGroup { _buildingId = BUILDINGS[i], _objectBounds = bounds, _resourceIconObject = child(building.transform, "ResourceIcon").gameObject };
+        }
+    }
+
+    private static T screen<T>() where T : ProjectScreenBase {
+        return (T)add(new GameObject(typeof(T).Name), typeof(T));
+    }
+
+    private static T[] children<T>(Component parent, string field, int count) where T : Component {
+        T[] found = new T[count];
+        for (int i = 0; i < count; i++) {
+            found[i] = (T)add(child(parent, field + "[" + i + "]").gameObject, typeof(T));
+        }
+        return found;
+    }
+
+    private static Transform child(Component parent, string name) {
+        GameObject created = new GameObject(name);
+        created.transform.parent = parent.transform;
+        return created.transform;
+    }
+
+    /// <summary>Adds the component, then fills its empty GameObject, Transform and component references with new children.</summary>
+    private static Component add(GameObject gameObject, Type type) {
+        Component component = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(gameObject, null);
+        foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+            Type fieldType = field.FieldType;
+            if (field.GetValue(component) != null || !(fieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fieldType))) {
+                continue;
+            }
+            Transform created = child(component, field.Name);
+            field.SetValue(component, fieldType == typeof(GameObject) ? created.gameObject : fieldType == typeof(Transform) ? created : add(created.gameObject, fieldType));
+        }
+        return component;
+    }
+}
