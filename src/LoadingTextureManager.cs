@@ -10,7 +10,7 @@ public class LoadingTextureManager : MonoBehaviour {
 
     public static LoadingTextureManager Instance { get { return _instance; } }
 
-    public string[] _textureNames = { "TipBarracks", "TipWarehouse" };
+    public string[] _textureNames = { "TipBarracks" };
 
     private Dictionary<string, Texture2D> _textures = new Dictionary<string, Texture2D>();
 

@@ -12,11 +12,6 @@ namespace Unibill {
     }
 
     public class PurchaseFailedEvent {
-        public PurchasableItem PurchasedItem { get; private set; }
-
-        public PurchaseFailedEvent(PurchasableItem item) {
-            PurchasedItem = item;
-        }
     }
 }
 
@@ -38,7 +33,7 @@ public static class Unibiller {
     /// <summary>The stand-in store takes no payment: every purchase fails.</summary>
     public static void initiatePurchase(string itemId) {
         if (onPurchaseFailed != null) {
-            onPurchaseFailed(new Unibill.PurchaseFailedEvent(new PurchasableItem(itemId)));
+            onPurchaseFailed(new Unibill.PurchaseFailedEvent());
         }
     }
 

@@ -53,10 +53,5 @@ namespace UnityEngine {
         public static void SetInt(string key, int value) {
             _ints[key] = value;
         }
-
-        public static int GetInt(string key) {
-            int value;
-            return _ints.TryGetValue(key, out value) ? value : 0;
-        }
     }
 }
