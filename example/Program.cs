@@ -83,7 +83,7 @@ public class Program {
     /// <summary>The click of an NGUI button wired to a method of a shown screen.</summary>
     private string press(string target, string argument) {
         string[] parts = target.Split('.');
-        ProjectScreenBase screen = Array.Find(scene.screens, candidate => candidate.name == parts[0] && ScreenFacade.Instance.isShown(candidate));
+        ProjectScreenBase screen = Array.Find(scene.screens, candidate => candidate.name == parts[0] && candidate._pIsVisible);
         if (screen == null) {
             return parts[0] + " is not shown\n";
         }
@@ -101,7 +101,7 @@ public class Program {
         TroopStockOverlayFort troops = TroopStockOverlayFort.Instance;
         text.Append("HUD: gems " + hud._gemsLabel.text + ", denarii " + hud._denariiLabel.text + ", food " + hud._foodLabel.text + ", wood " + hud._woodLabel.text + ", troops " + troops._standardLabel.text + "\n");
         foreach (ProjectScreenBase screen in scene.screens) {
-            if (ScreenFacade.Instance.isShown(screen)) {
+            if (screen._pIsVisible) {
                 text.Append("[" + screen.name + "]\n");
                 describe(screen.transform, string.Empty, text);
             }

@@ -9,6 +9,8 @@ public class ProjectScreenBase : MonoBehaviour {
 
     protected bool _isVisible;
 
+    public bool _pIsVisible { get { return _isVisible; } }
+
     /// <summary>True while the flow is on a child location of a screen's location.</summary>
     public static bool _pIsOverlayShowing {
         get { return Facades<FlowFacade>.Instance != null && Facades<FlowFacade>.Instance._pIsOverlayShowing; }

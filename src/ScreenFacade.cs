@@ -18,7 +18,6 @@ public class ScreenFacade : MonoBehaviour {
 
     public ProjectScreenBase[] _screens;
 
-    private List<ProjectScreenBase> _shownScreens = new List<ProjectScreenBase>();
     private float _nextPollTime;
 
     void Awake() {
@@ -34,8 +33,10 @@ public class ScreenFacade : MonoBehaviour {
             return;
         }
         _nextPollTime = RealTime.time + POLL_INTERVAL;
-        foreach (ProjectScreenBase screen in _shownScreens.ToArray()) {
-            screen.PollUpdate();
+        foreach (ProjectScreenBase screen in _screens) {
+            if (screen._pIsVisible) {
+                screen.PollUpdate();
+            }
         }
     }
 
@@ -43,21 +44,15 @@ public class ScreenFacade : MonoBehaviour {
         return Array.Find(_screens, screen => screen.name == screenName);
     }
 
-    public bool isShown(ProjectScreenBase screen) {
-        return _shownScreens.Contains(screen);
-    }
-
     public void showScreens(List<string> screenNames) {
-        foreach (ProjectScreenBase screen in _shownScreens.ToArray()) {
-            if (!screenNames.Contains(screen.name)) {
-                _shownScreens.Remove(screen);
+        foreach (ProjectScreenBase screen in _screens) {
+            if (screen._pIsVisible && !screenNames.Contains(screen.name)) {
                 screen.hideScreen();
             }
         }
         foreach (string screenName in screenNames) {
             ProjectScreenBase screen = getScreen(screenName);
-            if (!_shownScreens.Contains(screen)) {
-                _shownScreens.Add(screen);
+            if (!screen._pIsVisible) {
                 screen.showScreen();
             }
         }

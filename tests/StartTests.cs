@@ -85,7 +85,7 @@ public class StartTests {
             Assert.Equal("FrontEndFlow.BaseBuilding.Leaderboard", Play.Location);
             Assert.True(ProjectScreenBase._pIsOverlayShowing);
             Assert.False(ProjectScreenBase._pIsBaseBuildingLocation);
-            Assert.True(ScreenFacade.Instance.isShown(program.Screen<BaseBuilding>()));
+            Assert.True(program.Screen<BaseBuilding>()._pIsVisible);
             program.Run("press Leaderboard.OnBackPressed");
             Assert.Equal("FrontEndFlow.BaseBuilding", Play.Location);
 
@@ -94,7 +94,7 @@ public class StartTests {
             Assert.Equal("FrontEndFlow.StorySegmentScroll", Play.Location);
             Facades<FlowFacade>.Instance.Navigate("NoSuchTransition");
             Assert.Equal("FrontEndFlow.StorySegmentScroll", Play.Location);
-            Assert.False(ScreenFacade.Instance.isShown(program.Screen<BaseBuilding>()));
+            Assert.False(program.Screen<BaseBuilding>()._pIsVisible);
         });
     }
 }
