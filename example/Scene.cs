@@ -48,6 +48,8 @@ public class Scene {
             effect.AddComponent<ParticleSystem>().duration = 1.5f;
             effect.AddComponent<GravitateParticles>().enabled = false;
         }
+        under(baseBuilding._trainButtonWidget, baseBuilding._trainButton);
+        under(baseBuilding._buildButtonWidget, baseBuilding._buildButton);
 
         UpgradeBuildingOverlay upgrade = screen<UpgradeBuildingOverlay>();
         upgrade._upgradeEffects = children<UpgradeUnlocks>(upgrade, "_upgradeEffects", 2);
@@ -69,9 +71,15 @@ public class Scene {
         leaderboard._rows = children<LeaderboardRow>(leaderboard, "_rows", 5);
 
         FreeGemsOverlay freeGems = screen<FreeGemsOverlay>();
-        freeGems._congradualtionsBody.transform.parent = freeGems._congradulationsPopUp.transform;
+        under(freeGems._congradulationsPopUp, freeGems._congradualtionsBody);
+        under(freeGems._fourBannerSetup, freeGems._offersFourButton, freeGems._videoFourButton, freeGems._twitterButton, freeGems._facebookButton,
+            freeGems._twitterBannerLabel, freeGems._facebookBannerLabel, freeGems._twitterBannerShadowLabel, freeGems._facebookBannerShadowLabel);
+        under(freeGems._twoBannerSetup, freeGems._offersTwoButton, freeGems._videoTwoButton);
 
-        screens = new ProjectScreenBase[] { logos, screen<LoadingWQuote>(), baseBuilding, upgrade, levelSelect, results, leaderboard, freeGems, screen<WaitingForShop>() };
+        LoadingWQuote loading = screen<LoadingWQuote>();
+        under(loading._tipsUnitPanel, loading._tipsUnitPanelUnit, loading._tipsUnitPanelAttack, loading._tipsUnitPanelHealth, loading._tipsUnitPanelAttackShadow, loading._tipsUnitPanelHealthShadow);
+
+        screens = new ProjectScreenBase[] { logos, loading, baseBuilding, upgrade, levelSelect, results, leaderboard, freeGems, screen<WaitingForShop>() };
         foreach (ProjectScreenBase shown in screens) {
             shown.gameObject.SetActive(false);
         }
@@ -92,6 +100,13 @@ public class Scene {
             building.AddComponent<Collider>().bounds = bounds;
             building.AddComponent<BuildingCollider>()._buildingId = BUILDINGS[i];
             objects._buildingGroups[i] = new BuildingObjectGroup { _buildingId = BUILDINGS[i], _objectBounds = bounds, _resourceIconObject = child(building.transform, "ResourceIcon").gameObject };
+        }
+    }
+
+    /// <summary>Puts the widgets under the group that a screen shows and hides as one.</summary>
+    private static void under(Component group, params Component[] parts) {
+        foreach (Component part in parts) {
+            part.transform.parent = group.transform;
         }
     }
 
