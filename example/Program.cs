@@ -80,12 +80,24 @@ public class Program {
         Engine.Frame(FRAME_TIME);
     }
 
-    /// <summary>The click of an NGUI button wired to a method of a shown screen.</summary>
+    /// <summary>The click of an NGUI button wired to a method of a shown screen; a button that is off or hidden takes no click.</summary>
     private string press(string target, string argument) {
         string[] parts = target.Split('.');
         ProjectScreenBase screen = Array.Find(scene.screens, candidate => candidate.name == parts[0] && candidate._pIsVisible);
         if (screen == null) {
             return parts[0] + " is not shown\n";
+        }
+        Func<string, Component[]> buttonsOf;
+        if (scene.clickedThrough.TryGetValue(target, out buttonsOf)) {
+            Component[] buttons = buttonsOf(argument);
+            Component button = Array.Find(buttons, candidate => candidate.gameObject.activeInHierarchy) ?? (buttons.Length > 0 ? buttons[0] : null);
+            if (button == null) {
+                return "no button clicks " + target + " " + argument + "\n";
+            }
+            UIButton clicked = button.GetComponent<UIButton>();
+            if (!button.gameObject.activeInHierarchy || clicked != null && !clicked.isEnabled) {
+                return path(button.transform, screen.transform) + " is off\n";
+            }
         }
         MethodInfo method = screen.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
         ParameterInfo[] parameters = method.GetParameters();
@@ -94,7 +106,11 @@ public class Program {
         return string.Empty;
     }
 
-    /// <summary>The HUD's totals, then each shown screen's active labels and buttons.</summary>
+    private static string path(Transform part, Transform screen) {
+        return part.parent == screen || part.parent == null ? part.name : path(part.parent, screen) + "/" + part.name;
+    }
+
+    /// <summary>The HUD's totals, then each shown screen's active labels, buttons, images and textures.</summary>
     private string show() {
         StringBuilder text = new StringBuilder();
         ResourcesOverlay hud = ResourcesOverlay.Instance;
@@ -119,6 +135,7 @@ public class Program {
             UILabel label = child.GetComponent<UILabel>();
             UIButton button = child.GetComponent<UIButton>();
             UISprite sprite = child.GetComponent<UISprite>();
+            UITexture texture = child.GetComponent<UITexture>();
             if (label != null && label.text != string.Empty) {
                 text.Append("  " + name + ": " + label.text + "\n");
             }
@@ -127,6 +144,9 @@ public class Program {
             }
             if (sprite != null && sprite.spriteName != null) {
                 text.Append("  " + name + " (image " + sprite.spriteName + ")\n");
+            }
+            if (texture != null) {
+                text.Append("  " + name + " (" + (texture.mainTexture == null ? "" : "texture " + texture.mainTexture.name + ", ") + "alpha " + texture.alpha + ")\n");
             }
             describe(child.transform, name + "/", text);
         }

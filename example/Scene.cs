@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -16,6 +17,12 @@ public class Scene {
     public static readonly string[] ENEMIES = { "GAUL_WARRIOR", "BARBARIAN" };
 
     public readonly ProjectScreenBase[] screens;
+
+    /// <summary>
+    /// The buttons a screen method is clicked through, by "Screen.Method" and the click's argument,
+    /// as each button's On Click list names its method in the Unity scene.
+    /// </summary>
+    public readonly Dictionary<string, Func<string, Component[]>> clickedThrough = new Dictionary<string, Func<string, Component[]>>();
 
     public Scene() {
         GameObject managers = new GameObject("Managers");
@@ -79,11 +86,49 @@ public class Scene {
         LoadingWQuote loading = screen<LoadingWQuote>();
         under(loading._tipsUnitPanel, loading._tipsUnitPanelUnit, loading._tipsUnitPanelAttack, loading._tipsUnitPanelHealth, loading._tipsUnitPanelAttackShadow, loading._tipsUnitPanelHealthShadow);
 
-        screens = new ProjectScreenBase[] { logos, loading, baseBuilding, upgrade, levelSelect, results, leaderboard, freeGems, screen<WaitingForShop>() };
+        WaitingForShop shop = screen<WaitingForShop>();
+        screens = new ProjectScreenBase[] { logos, loading, baseBuilding, upgrade, levelSelect, results, leaderboard, freeGems, shop };
         foreach (ProjectScreenBase shown in screens) {
             shown.gameObject.SetActive(false);
         }
         managers.GetComponent<ScreenFacade>()._screens = screens;
+
+        clicks(loading, "onContinuePressed", loading._continueButton);
+        clicks(baseBuilding, "OnServicesSignInPressed", baseBuilding._googlePlayServicesSignInButton);
+        clicks(baseBuilding, "OnServicesAchievementsPressed", baseBuilding._googlePlayServicesAchievementsButton);
+        clicks(baseBuilding, "OnServicesLeaderboardPressed", baseBuilding._googlePlayServicesLeaderboardsButton);
+        clicks(baseBuilding, "OnBuildPressed", baseBuilding._buildButton);
+        clicks(baseBuilding, "OnTrainPressed", baseBuilding._trainButton);
+        clicks(baseBuilding, "OnBattlePressed", baseBuilding._battleButton);
+        clicks(baseBuilding, "OnFacebookPressed", baseBuilding._facebookButton);
+        clicks(baseBuilding, "OnStoryPressed", baseBuilding._scrollsButton);
+        clicks(baseBuilding, "OnLeaderboardPressed", baseBuilding._leaderboardButton);
+        clicks(baseBuilding, "OnMoreGemsPressed", baseBuilding._gemsButton);
+        Func<string, UpgradeBar[]> barsOf = building => Array.FindAll(baseBuilding._upgradeBars, bar => bar._nameLabel.text == BuildingManager.Instance.getLocalBuildingName(building));
+        clickedThrough["BaseBuilding.OnUpgradeBuildingPressed"] = barsOf;
+        clickedThrough["BaseBuilding.OnFinishBuildingPressed"] = building => Array.ConvertAll(barsOf(building), bar => bar._gemsButton);
+        clicks(upgrade, "OnUpgradePressed", upgrade._upgradeButton._button);
+        clicks(upgrade, "OnBackPressed", upgrade._backButton);
+        clickedThrough["LevelSelect.OnLevelPressed"] = level => Array.ConvertAll(Array.FindAll(levelSelect._levelButtons, button => button._label.text == level), button => button._button);
+        clicks(levelSelect, "OnBackPressed", levelSelect._backButton);
+        clicks(results, "OnMovieRetryPressed", results._retryMovieButton);
+        clicks(results, "OnRetryPressed", results._retryButton);
+        clicks(results, "OnGemsPressed", results._moreGemsButton);
+        clicks(results, "OnSharePressed", results.shareButton.transform);
+        clicks(results, "OnReturnPressed", results._continueButton);
+        clicks(leaderboard, "OnFriendsPressed", leaderboard._friendsButton);
+        clicks(leaderboard, "OnHighScoresPressed", leaderboard._highScoresButton);
+        clicks(leaderboard, "OnMyScorePressed", leaderboard._myScoreButton);
+        clicks(leaderboard, "OnTopScorePressed", leaderboard._topScoresButton);
+        clicks(leaderboard, "OnUpPressed", leaderboard._upButton);
+        clicks(leaderboard, "OnDownPressed", leaderboard._downButton);
+        clicks(freeGems, "OnBackPressed", freeGems._backButton);
+        clicks(freeGems, "OnOffersPressed", freeGems._offersFourButton, freeGems._offersTwoButton);
+        clicks(freeGems, "OnVideoPressed", freeGems._videoFourButton, freeGems._videoTwoButton);
+        clicks(freeGems, "OnTwitterPressed", freeGems._twitterButton);
+        clicks(freeGems, "OnFacebookPressed", freeGems._facebookButton);
+        clicks(shop, "OnPurchaseSucceededPressed", shop._testSuccess);
+        clicks(shop, "OnPurchaseFailedPressed", shop._testFailure);
     }
 
     /// <summary>The building camera looks at a 3 by 3 grid of buildings, each with a collider on the building layer and a resource icon.</summary>
@@ -101,6 +146,10 @@ public class Scene {
             building.AddComponent<BuildingCollider>()._buildingId = BUILDINGS[i];
             objects._buildingGroups[i] = new BuildingObjectGroup { _buildingId = BUILDINGS[i], _objectBounds = bounds, _resourceIconObject = child(building.transform, "ResourceIcon").gameObject };
         }
+    }
+
+    private void clicks(ProjectScreenBase screen, string method, params Component[] buttons) {
+        clickedThrough[screen.name + "." + method] = argument => buttons;
     }
 
     /// <summary>Puts the widgets under the group that a screen shows and hides as one.</summary>

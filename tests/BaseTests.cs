@@ -142,7 +142,7 @@ public class BaseTests {
             Assert.True(screen._battleButton.isEnabled);
             Assert.False(screen._facebookButton.isEnabled || screen._leaderboardButton.isEnabled || screen._gemsButton.isEnabled);
             ExternalMessageHandler.Instance._pIsOnline = true;
-            program.Run("press BaseBuilding.OnMoreGemsPressed");
+            program.Run("wait 0.1", "press BaseBuilding.OnMoreGemsPressed");
             Assert.False(screen._battleButton.isEnabled || screen._scrollsButton.isEnabled || screen._gemsButton.gameObject.activeSelf);
 
             program.Run("goto FrontEndFlow.BaseBuilding", "press BaseBuilding.OnServicesSignInPressed");
@@ -157,8 +157,6 @@ public class BaseTests {
             Assert.Equal("fb://page/100000000000000", Application.openedURLs[1]);
             Facades<FacebookFacade>.Instance._pUserId = null;
             program.Run("press BaseBuilding.OnFacebookPressed");
-            Assert.Equal("FrontEndFlow.BaseBuilding.Facebook", Play.Location);
-            program.Run("goto FrontEndFlow.BaseBuilding", "press BaseBuilding.OnLeaderboardPressed");
             Assert.Equal("FrontEndFlow.BaseBuilding.Facebook", Play.Location);
         });
     }

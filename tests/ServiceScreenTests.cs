@@ -43,7 +43,7 @@ public class ServiceScreenTests {
             Assert.Equal("1 Brutus,2 Marcus,3 Eudora,4 Iulia", names(leaderboard));
             Assert.True(leaderboard._highScoresButton.isEnabled && !leaderboard._friendsButton.isEnabled);
             Assert.False(leaderboard._downButton.isEnabled);
-            program.Run("press Leaderboard.OnDownPressed");
+            leaderboard.OnDownPressed();
             Assert.Equal(string.Empty, names(leaderboard));
             Assert.True(leaderboard._spinner.gameObject.activeSelf);
             Assert.False(leaderboard._highScoresButton.isEnabled);
