@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
+using GameDefines;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +11,10 @@ using UnityEngine;
 /// </summary>
 public class Program {
     public const float FRAME_TIME = 0.05f;
-    private const string HELP = "tap <building> | press <Screen>.<Method> [arg] | keys <key>... | wait <seconds> | goto <location> | show | quit";
+    private const string BATTLE = "battle <Victory|Defeat> <enemies killed> <challenges met: 1,3 or -> [troop id lost]...";
+    private const string HELP = "tap <building> | press <Screen>.<Method> [arg] | keys <key>... | wait <seconds> | goto <location> | show | " + BATTLE + " | buy <item id> | quit";
+    private const string BATTLE_LOCATION = "FrontEndFlow.BattleFlow.";
+    private const string CONSTRUCTION_COMPLETE_LOCATION = "FrontEndFlow.BaseBuilding.ConstructionComplete";
 
     public readonly Scene scene;
 
@@ -54,11 +59,27 @@ public class Program {
                 }
                 break;
             case "goto":
+                // Leaving the construction-complete screen (outside this code) is its OK.
+                if (Facades<FlowFacade>.Instance.CurrentLocation == CONSTRUCTION_COMPLETE_LOCATION) {
+                    BuildingManager.Instance.handleTimeEvents();
+                }
                 Facades<FlowFacade>.Instance.EnterLocation(words[1]);
                 Engine.Frame(FRAME_TIME);
                 break;
             case "show":
                 shown = show();
+                break;
+            case "battle":
+                shown = battle(words);
+                break;
+            case "buy":
+                // The gems shop (outside this code) asks the store while WaitingForShop is shown.
+                if (!Array.Exists(scene.screens, screen => screen is WaitingForShop && screen._pIsVisible)) {
+                    shown = "WaitingForShop is not shown\n";
+                    break;
+                }
+                Unibiller.initiatePurchase(words[1]);
+                Engine.Frame(FRAME_TIME);
                 break;
             default:
                 shown = HELP + "\n";
@@ -78,6 +99,38 @@ public class Program {
         Engine.Frame(FRAME_TIME);
         Input.touches = new Touch[0];
         Engine.Frame(FRAME_TIME);
+    }
+
+    /// <summary>
+    /// Plays the battle (outside this code) at its level's location: leaves its results where the
+    /// results screen reads them, the last battle's cleared first, then ends it in Victory or Defeat.
+    /// </summary>
+    private string battle(string[] words) {
+        if (Facades<FlowFacade>.Instance.CurrentLocation != BATTLE_LOCATION + GlobalDefines.LEVEL_SELECTED || words.Length < 4 || words[1] != "Victory" && words[1] != "Defeat") {
+            return BATTLE + ", at " + BATTLE_LOCATION + "<level id>\n";
+        }
+        ChallengeManager.BattleInfo level = ChallengeManager._pInstance.GetCurrentBattleInfo();
+        Dictionary<string, int> unitsLost = BattleGameplayController._pInstance._pUnitsLost;
+        GlobalDefines.ENEMIES_KILLED.Clear();
+        GlobalDefines.TROOPS_LOST.Clear();
+        unitsLost.Clear();
+        Victory_Defeat.NUM_CHALLENGES_PRIOR = level._pNumChallengesComplete;
+        foreach (string met in words[3].Split(',', StringSplitOptions.RemoveEmptyEntries)) {
+            if (met != "-") {
+                level.challengeInfo[int.Parse(met) - 1]._pHasCompleted = true;
+            }
+        }
+        for (int i = 0; i < int.Parse(words[2]); i++) {
+            GlobalDefines.ENEMIES_KILLED.Add(BattleGameplayController._pInstance.enemyType);
+        }
+        for (int i = 4; i < words.Length; i++) {
+            GlobalDefines.TROOPS_LOST.Add(words[i]);
+            unitsLost[words[i]] = (unitsLost.ContainsKey(words[i]) ? unitsLost[words[i]] : 0) + 1;
+            TroopManager.Instance.InstantlyAddTroop(words[i], -1);
+        }
+        Facades<FlowFacade>.Instance.EnterLocation(BATTLE_LOCATION + words[1]);
+        Engine.Frame(FRAME_TIME);
+        return string.Empty;
     }
 
     /// <summary>The click of an NGUI button wired to a method of a shown screen; a button that is off or hidden takes no click.</summary>

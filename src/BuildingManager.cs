@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The base's buildings, read from Resources/Buildings, and their upgrades: one at a time, each a
-/// TimeManager event. An ended upgrade raises the building's level and stays unhandled for the
-/// construction-complete screen.
+/// TimeManager event. An ended upgrade raises the building's level and stays unhandled until the
+/// construction-complete screen handles it.
 /// </summary>
 public class BuildingManager : MonoBehaviour {
     private const string BUILDINGS_FILE = "Buildings";
@@ -58,6 +58,11 @@ public class BuildingManager : MonoBehaviour {
             getBuilding(buildingName)._buildingLevel++;
             _unhandledTimeEvents.Add(buildingName);
         }
+    }
+
+    /// <summary>The construction-complete screen's OK: the ended upgrades are handled.</summary>
+    public void handleTimeEvents() {
+        _unhandledTimeEvents.Clear();
     }
 
     /// <summary>Shows each building's resource icon while it has something to collect.</summary>

@@ -115,7 +115,6 @@ public class BaseTests {
             Assert.Equal("TownHall", FinishBuildingOverlay.BUILDING_ID);
 
             ChallengeManager.BattleInfo tutorial = ChallengeManager._pInstance.GetBattleInfo("Level_FO00OF");
-            tutorial.challengeInfo[0]._pHasCompleted = false;
             program.Run("wait 60", "goto FrontEndFlow.BaseBuilding");
             Assert.Equal("FrontEndFlow.BaseBuilding", Play.Location);
             Assert.Equal(2, BuildingManager.Instance.getBuilding("TownHall")._buildingLevel);
@@ -177,6 +176,7 @@ public class BaseTests {
             program.Run("press BaseBuilding.OnCheatTroopsPressed");
             Assert.Equal("6/8", TroopStockOverlayFort.Instance._standardLabel.text);
 
+            ChallengeManager._pInstance._battles[0].challengeInfo[0]._pHasCompleted = true;
             string sprite = screen._scrollsButton.normalSprite;
             program.Run("wait 0.5");
             Assert.NotEqual(sprite, screen._scrollsButton.normalSprite);

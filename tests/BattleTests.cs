@@ -10,6 +10,7 @@ public class BattleTests {
     public void LevelPressSelectsItAndGoesToTheTutorialOrStoryOrSkirmish() {
         Play.Fresh(() => {
             Program program = Play.AtBase();
+            ChallengeManager._pInstance.GetBattleInfo("Level_FO00OF").challengeInfo[0]._pHasCompleted = true;
             program.Run("press BaseBuilding.OnBattlePressed", "press LevelSelect.OnLevelPressed Level_FO01DE");
             Assert.Equal("FrontEndFlow.LevelSelect.StoryOrSkirmish", Play.Location);
             Assert.Equal("Level_FO01DE", GlobalDefines.LEVEL_SELECTED);
@@ -33,10 +34,10 @@ public class BattleTests {
             Program program = Play.AtBase();
             LevelButton[] buttons = program.Screen<LevelSelect>()._levelButtons;
             program.Run("press BaseBuilding.OnBattlePressed");
-            Assert.Equal(new[] { true, true, false, false }, Array.ConvertAll(buttons[..4], button => button._button.isEnabled));
+            Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(buttons[..4], button => button._button.isEnabled));
             ChallengeManager._pInstance.GetBattleInfo("Level_FO01DE").challengeInfo[2]._pHasCompleted = true;
             program.Run("goto FrontEndFlow.BaseBuilding", "press BaseBuilding.OnBattlePressed");
-            Assert.Equal(new[] { true, true, true, false }, Array.ConvertAll(buttons[..4], button => button._button.isEnabled));
+            Assert.Equal(new[] { true, false, true, false }, Array.ConvertAll(buttons[..4], button => button._button.isEnabled));
             program.Run("wait 0.5");
             string sprite = buttons[2]._button.normalSprite;
             program.Run("wait 0.5");
@@ -46,12 +47,8 @@ public class BattleTests {
     }
 
     private static Victory_Defeat playBattle(Program program, string result) {
-        program.Run("press BaseBuilding.OnBattlePressed", "press LevelSelect.OnLevelPressed Level_FO00OF", "press LoadingWQuote.onContinuePressed");
-        GlobalDefines.TROOPS_LOST.AddRange(new[] { "LEGIONARY", "LEGIONARY" });
-        GlobalDefines.ENEMIES_KILLED.AddRange(new[] { "GAUL_WARRIOR", "GAUL_WARRIOR", "GAUL_WARRIOR", "GAUL_WARRIOR", "GAUL_WARRIOR", "GAUL_WARRIOR" });
-        BattleGameplayController._pInstance._pUnitsLost["LEGIONARY"] = 2;
-        BattleGameplayController._pInstance._pUnitsLost["CATO"] = 1;
-        program.Run("goto FrontEndFlow.BattleFlow." + result);
+        program.Run("press BaseBuilding.OnBattlePressed", "press LevelSelect.OnLevelPressed Level_FO00OF", "press LoadingWQuote.onContinuePressed",
+            "battle " + result + " 6 1 LEGIONARY LEGIONARY");
         return program.Screen<Victory_Defeat>();
     }
 
