@@ -58,7 +58,8 @@ public class BuildingData {
 
     public bool _pIsMaxLevel { get { return getNextLevel() == null; } }
 
-    public bool _pIsUpgrading { get { return TimeManager.Instance.HasTimeEvent(_name); } }
+    // An upgrade whose time is up is over, though the building's level rises only once it is applied.
+    public bool _pIsUpgrading { get { return TimeManager.Instance.HasTimeEvent(_name) && TimeManager.Instance.getTimeRemaining(_name) > 0f; } }
 
     public bool _pHaveBuildingRequirementsForNextLevelBeenMet {
         get {

@@ -115,10 +115,12 @@ public class BaseTests {
             Assert.Equal("TownHall", FinishBuildingOverlay.BUILDING_ID);
 
             ChallengeManager.BattleInfo tutorial = ChallengeManager._pInstance.GetBattleInfo("Level_FO00OF");
-            program.Run("wait 60", "goto FrontEndFlow.BaseBuilding");
+            program.Run("wait 60");
+            Assert.Null(BuildingManager.Instance.getNameOfBuildingUpgradeInProgress());
+            program.Run("goto FrontEndFlow.BaseBuilding");
             Assert.Equal("FrontEndFlow.BaseBuilding", Play.Location);
             Assert.Equal(2, BuildingManager.Instance.getBuilding("TownHall")._buildingLevel);
-            Assert.Null(BuildingManager.Instance.getNameOfBuildingUpgradeInProgress());
+            Assert.False(program.Screen<BaseBuilding>()._upgradeBars[0].gameObject.activeSelf);
 
             tutorial.challengeInfo[0]._pHasCompleted = true;
             program.Run("goto FrontEndFlow.BaseBuilding");
