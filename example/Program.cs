@@ -31,7 +31,12 @@ public class Program {
         Console.WriteLine(program.location());
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
-            Console.Write(program.Run(line));
+            try {
+                Console.Write(program.Run(line));
+            } catch (Exception e) {
+                // As Unity logs a script's exception and plays on.
+                Console.WriteLine(e.GetBaseException().Message + "\n" + HELP + "\n" + program.location());
+            }
         }
     }
 
@@ -128,6 +133,8 @@ public class Program {
             unitsLost[words[i]] = (unitsLost.ContainsKey(words[i]) ? unitsLost[words[i]] : 0) + 1;
             TroopManager.Instance.InstantlyAddTroop(words[i], -1);
         }
+        // The front-end scene loads again after the battle scene, and the HUD's troop stock with it.
+        TroopStockOverlayFort.Instance.RefreshBar();
         Facades<FlowFacade>.Instance.EnterLocation(BATTLE_LOCATION + words[1]);
         Engine.Frame(FRAME_TIME);
         return string.Empty;

@@ -63,6 +63,7 @@ public class BattleTests {
             Assert.Equal("x4", results._gemsLabel.text);
             Assert.Equal(24, GlobalDefines.Gems._displayValue);
             Assert.Equal(860, GlobalDefines.Score._displayValue);
+            Assert.Equal("3/5", TroopStockOverlayFort.Instance._standardLabel.text);
             Assert.Equal(860, ChallengeManager._pInstance.GetBattleInfo("Level_FO00OF")._pBestScore);
             Assert.Equal(1f, GameServicesFacade.Instance._achievements["Level_FO00OF"]);
             Assert.True(results.shareButton.activeSelf);
