@@ -292,9 +292,12 @@ public class Leaderboard : ProjectScreenBase
             return;
         }
 
-        // On empty or failed data the spinner stays on and the buttons stay disabled.
+        // On empty or failed data the rows stay cleared; the spinner stops and the buttons follow the
+        // index, so Up leads back from an empty page.
         if (allPlayerData == null || allPlayerData.Count == 0)
         {
+            refreshButtons();
+            ActivateLoadingSpinner(false);
             return;
         }
 

@@ -33,7 +33,7 @@ public class ServiceScreenTests {
     }
 
     [Fact]
-    public void FriendsScoresRankOnlyThePlayerAndFriendsAndAnEmptyPageKeepsTheSpinner() {
+    public void FriendsScoresRankOnlyThePlayerAndFriendsAndAnEmptyPageGivesTheButtonsBack() {
         Play.Fresh(() => {
             Program program = Play.AtBase();
             Leaderboard leaderboard = program.Screen<Leaderboard>();
@@ -45,8 +45,10 @@ public class ServiceScreenTests {
             Assert.False(leaderboard._downButton.isEnabled);
             leaderboard.OnDownPressed();
             Assert.Equal(string.Empty, names(leaderboard));
-            Assert.True(leaderboard._spinner.gameObject.activeSelf);
-            Assert.False(leaderboard._highScoresButton.isEnabled);
+            Assert.False(leaderboard._spinner.gameObject.activeSelf || leaderboard._downButton.isEnabled);
+            Assert.True(leaderboard._highScoresButton.isEnabled && leaderboard._upButton.isEnabled);
+            program.Run("press Leaderboard.OnUpPressed");
+            Assert.StartsWith("1 Brutus", names(leaderboard));
             program.Run("press Leaderboard.OnBackPressed");
             Assert.Equal("FrontEndFlow.BaseBuilding", Play.Location);
         });
