@@ -214,7 +214,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 	// Checks to see if an upgrade is avalible, and updates the button enabled appropriately
 	private void checkUpgradeAvalible()
 	{
-		if(_upgradeButton == null) return;
+		if(_upgradeButton == null || _data == null) return;
 		
 		bool doEnable = BuildingManager.Instance.getNameOfBuildingUpgradeInProgress() == null && _data._pHaveBuildingRequirementsForNextLevelBeenMet;
 		

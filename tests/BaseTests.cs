@@ -101,6 +101,8 @@ public class BaseTests {
             Assert.Equal("Artillery in reserve 0 > 1 | Ballista", effects("UnitEnhancer"));
             Assert.Equal("Build Unit Enhancer", overlay._titleLabel.text);
             Assert.Equal("Cato's first special power", effects("OfficersHouse"));
+            program.Run("press UpgradeBuildingOverlay.OnBackPressed", "goto FrontEndFlow.BaseBuilding.UpgradeBuilding", "wait 1");
+            Assert.False(overlay._upgradeButton._pIsEnabled);
         });
     }
 
