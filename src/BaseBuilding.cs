@@ -81,6 +81,7 @@ public class BaseBuilding : ProjectScreenBase {
 
     void OnDestroy() {
         _instance = null;
+        ScreenFacade._onLocationChangeComplete -= onLocationChange;
     }
 
     protected override void Update() {

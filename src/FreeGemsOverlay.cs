@@ -46,6 +46,11 @@ public class FreeGemsOverlay : ProjectScreenBase
         TapjoyManager._onPremiumCurrencyGained += showCongratsPanel;
     }
 
+    private void OnDestroy()
+    {
+        TapjoyManager._onPremiumCurrencyGained -= showCongratsPanel;
+    }
+
     public override void PollUpdate()
     {
         // Reapplies the current enabled state every poll so the offer and video buttons follow

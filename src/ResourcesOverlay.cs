@@ -30,6 +30,7 @@ public class ResourcesOverlay : MonoBehaviour {
 
     void OnDestroy() {
         _instance = null;
+        ScreenFacade._onLocationChangeComplete -= RefreshCurrencies;
     }
 
     void Update() {

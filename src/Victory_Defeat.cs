@@ -97,6 +97,7 @@ public class Victory_Defeat : ProjectScreenBase
 	void OnDestroy()
 	{
 		_instance = null;
+		ScreenFacade._onLocationChangeComplete -= onLocationChange;
 	}
 	
 	#endregion

@@ -161,6 +161,10 @@ public class BaseTests {
             Facades<FacebookFacade>.Instance._pUserId = null;
             program.Run("press BaseBuilding.OnFacebookPressed");
             Assert.Equal("FrontEndFlow.BaseBuilding.Facebook", Play.Location);
+            // As when Unity unloads the scene: a destroyed base no longer hears location changes.
+            UnityEngine.Object.Destroy(screen.gameObject);
+            program.Run("goto FrontEndFlow.LevelSelect");
+            Assert.False(screen._battleButton.isEnabled);
         });
     }
 
