@@ -115,7 +115,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 		setUpgradeEffects();
 
 		string newText = string.Empty;
-		if((int)_data._buildingLevel == 0)
+		if(_data._buildingLevel == 0)
 	    {
 			newText = LocalisationFacade.Instance.GetString(TITLE_NODE_BUILD);	
 		}
@@ -128,9 +128,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 		{
 			_titleLabel.text = _data._pLocalisedName;
 		} else {
-			string titleText = newText.Replace(BUILDING_NAME_KEY, _data._pLocalisedName);
-				
-			_titleLabel.text = titleText;
+			_titleLabel.text = newText.Replace(BUILDING_NAME_KEY, _data._pLocalisedName);
 		}
 		if(_titleLabelShadow != null) _titleLabelShadow.text = _titleLabel.text;
 		
@@ -180,7 +178,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 		ResourcesOverlay.Instance.RefreshCurrencies();
 		
 		var param = new Dictionary<string, string>();
-		param.Add("Level", ((int)_data._buildingLevel + 1).ToString());
+		param.Add("Level", (_data._buildingLevel + 1).ToString());
 		Facades<TrackingFacade>.Instance.LogParameterMetric("Building: " + _data._name, param);
 		
 		// Start the building upgrade, refresh the base visuals and return to the base building screen
@@ -264,7 +262,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 
 			// HQ has four performance boost upgrades on levels 1-4.  Configure according to those PLY levels.
 		case "TownHall":
-			switch((int)_data._buildingLevel)
+			switch(_data._buildingLevel)
 			{
 			case 1:
 				_upgradeEffects[0].setUpgradeIconAndText(
@@ -291,7 +289,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 			
 			// Barracks unlcoks units and increases the range of troops the game selects from when attackign.
 		case "Barracks":	
-			switch((int)_data._buildingLevel)
+			switch(_data._buildingLevel)
 			{
 			case 0:
 				_upgradeEffects[0].setUpgradeIconAndText(
@@ -326,7 +324,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 			
 			// The officers house increases the CATO power by accelerating it's readiness to fire
 		case "OfficersHouse":
-			switch((int)_data._buildingLevel)
+			switch(_data._buildingLevel)
 			{
 			case 0:
 				_upgradeEffects[0].setUpgradeIconAndText(
@@ -362,13 +360,13 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 			TroopData ballista = TroopManager.Instance.getTroop("BALLISTA");
 			TroopData onager = TroopManager.Instance.getTroop("ONAGER");
 			
-			if(ballista != null && ballista._buildingRequirements[0]._buildingLevelNeeded == (int)_data._buildingLevel + 1)
+			if(ballista != null && ballista._buildingRequirements[0]._buildingLevelNeeded == _data._buildingLevel + 1)
 			{
 				_upgradeEffects[1].setUpgradeIconAndText(
 					IconManager.Instance._ballistaTroopIcon,
 						TroopManager.Instance.getLocalisedTroopName("BALLISTA"));
 				
-			} else if(onager != null && onager._buildingRequirements[0]._buildingLevelNeeded == (int)_data._buildingLevel + 1)
+			} else if(onager != null && onager._buildingRequirements[0]._buildingLevelNeeded == _data._buildingLevel + 1)
 			{
 				_upgradeEffects[1].setUpgradeIconAndText(
 					IconManager.Instance._onagerTroopIcon,
@@ -437,7 +435,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 		int currentCap = 0;	
 		for(int i = 0; i < troopCap._levels.Length; ++i)
 		{
-			if(troopCap._levels[i]._requirements[0]._buildingLevelNeeded > (int)_data._buildingLevel) continue;
+			if(troopCap._levels[i]._requirements[0]._buildingLevelNeeded > _data._buildingLevel) continue;
 			currentCap = troopCap._levels[i]._capacity;	
 		}	
 		
@@ -445,7 +443,7 @@ public class UpgradeBuildingOverlay : ProjectScreenBase
 		int nextCap = 0;
 		for(int i = 0; i < troopCap._levels.Length; ++i)
 		{
-			if(troopCap._levels[i]._requirements[0]._buildingLevelNeeded > (int)_data._buildingLevel + 1) continue;
+			if(troopCap._levels[i]._requirements[0]._buildingLevelNeeded > _data._buildingLevel + 1) continue;
 			nextCap = troopCap._levels[i]._capacity;	
 		}		
 		string localisedTitle = troopType == TroopData.eTroopDisplayStatus.STANDARD ?
