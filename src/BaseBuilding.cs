@@ -485,9 +485,8 @@ public class BaseBuilding : ProjectScreenBase {
 		// Only the first touch is used. Input.touches is not empty here, since touchCount is
 		// non-zero.
 		Ray ray = BuildingGameObjects.Instance._buildingCam.ScreenPointToRay(Input.touches[0].position);
-		bool rayResult = Physics.Raycast(ray, out hit, 100f, BuildingGameObjects.Instance._buildingRaycastMask);
 
-        if (!rayResult) {
+        if (!Physics.Raycast(ray, out hit, 100f, BuildingGameObjects.Instance._buildingRaycastMask)) {
             return;
         }
 
@@ -616,15 +615,15 @@ public class BaseBuilding : ProjectScreenBase {
 	/// bar count are dropped, and the unused bars are hidden.
 	/// </summary>
 	private void refreshUpgradeBars() {
-		string[] buildingsWithTimeEvent = BuildingManager.Instance.getAllBuildingNames();
+		string[] buildingNames = BuildingManager.Instance.getAllBuildingNames();
 		int nextIndex = 0;
 		
-		for (int i = 0; i < buildingsWithTimeEvent.Length; i++) {
-			if (nextIndex >= _upgradeBars.Length || !TimeManager.Instance.HasTimeEvent(buildingsWithTimeEvent[i])) {
+		for (int i = 0; i < buildingNames.Length; i++) {
+			if (nextIndex >= _upgradeBars.Length || !TimeManager.Instance.HasTimeEvent(buildingNames[i])) {
 				continue;
 			}
 
-            _upgradeBars[nextIndex].configureForUpgrade(buildingsWithTimeEvent[i]);
+            _upgradeBars[nextIndex].configureForUpgrade(buildingNames[i]);
 			nextIndex ++;
 		}
 
