@@ -3,7 +3,7 @@ using GameDefines;
 using UnityEngine;
 using Xunit;
 
-// J1 base screen and J2 upgrade overlay.
+// The base screen and the upgrade overlay.
 public class BaseTests {
     [Fact]
     public void TapCollectsProduceIntoTheTotalsWithAnEffectFlyingToTheHud() {

@@ -4,7 +4,7 @@ using GameDefines;
 using UnityEngine;
 using Xunit;
 
-// J3 level select and J4 battle results.
+// Level select and the battle results.
 public class BattleTests {
     [Fact]
     public void LevelPressSelectsItAndGoesToTheTutorialOrStoryOrSkirmish() {

@@ -4,7 +4,7 @@ using GameDefines;
 using UnityEngine;
 using Xunit;
 
-// J5 leaderboard, J6 free gems and J7 shop wait.
+// The leaderboard, free gems and the shop wait.
 public class ServiceScreenTests {
     private static string names(Leaderboard leaderboard) {
         LeaderboardRow[] shown = Array.FindAll(leaderboard._rows, row => row.gameObject.activeSelf);

@@ -2,7 +2,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// J8 logos, J9 loading, and the flow the screens move through.
+// The logos, loading, and the flow the screens move through.
 public class StartTests {
     [Fact]
     public void LogosFadeInHoldAndFadeOutEachLogoThenCompleteToLoading() {
